@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using GooglePlayGames;
 using LitJson;
+using com.sellebex;
 
 /// <summary>
 /// Signs in to Play Games, then runs the achievement, save or load action that was asked for.
@@ -184,6 +185,7 @@ public class GPGSManager : Singleton<GPGSManager>
     {
         if (CheckUsingGPGS())
         {
+            ((PlayGamesPlatform)Social.Active).ShowLeaderboardUI(takoyaki._LeaderBoardStageCount);
         }
     }
 
@@ -253,6 +255,7 @@ public class GPGSManager : Singleton<GPGSManager>
     {
         if (GameManager.IsGameServiceMode)
         {
+            Social.ReportScore(value, takoyaki._Leaderboard_EndlessRanking, CallBack_SetScoreToLeaderBoardRanking);
         }
     }
 
@@ -268,6 +271,7 @@ public class GPGSManager : Singleton<GPGSManager>
     {
         if (GameManager.IsGameServiceMode)
         {
+            Social.ReportScore(value, takoyaki._LeaderBoardStageCount, CallBack_SetScoreToLeaderBoardLevel);
         }
     }
 

@@ -85,6 +85,8 @@ public class HomeUIManager : MonoBehaviour
 
     public void OnClick_GoogleLogin()
     {
+        GPGSManager gpgs = Singleton<GPGSManager>.Instance;
+        gpgs.StartCoroutine(gpgs.LoadUserData());
     }
 
     public void OnClick_GameStart()

@@ -266,9 +266,11 @@ public class LevelSelectUIManager : MonoBehaviour
 	
 	public void OnClick_NaverBtn()
 	{
+		Application.OpenURL(_CafeURL);
 	}
 	
 	public void OnClick_LogOutTest()
 	{
+		Singleton<GPGSManager>.Instance.LogoutGPGS();
 	}
 }

@@ -310,12 +310,14 @@ public class OptionMenu : PopupMenu
 	
 	public void OnClick_CloudSaveButton()
 	{	    
-        Singleton<GPGSManager>.Instance.CheckUsingGPGS();
+        if (Singleton<GPGSManager>.Instance.CheckUsingGPGS())
+            GameDataManager.Instance.SaveCloudData();
 	}
 	
 	public void OnClick_CloudLoadButton()
 	{
-        Singleton<GPGSManager>.Instance.CheckUsingGPGS();
+        if (Singleton<GPGSManager>.Instance.CheckUsingGPGS())
+            GameDataManager.Instance.LoadCloudData(true);
 	}
 	
 	public void OnClick_CloseButton()

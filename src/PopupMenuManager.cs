@@ -61,7 +61,7 @@ public class PopupMenuManager : MonoBehaviour
     }
 	public void ActiveShopPopupMenu(bool isShow, int shopTabIndex = 0)
     {
-        ShopPopup.SetActive(true);
+        ShopPopup.SetActive(isShow);
         if (isShow)
         {
             ShopPopup.GetComponent<ShopPopupMenu>().Init(shopTabIndex);

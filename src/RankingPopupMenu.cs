@@ -33,6 +33,9 @@ public class RankingPopupMenu : MonoBehaviour
 
 	void OnEnable()
 	{
+		_RankingData = GameManager.Instance.UserData.RankingData;
+		InitData();
+		InitUI();
 	}
 
 	/// <summary>

@@ -27,17 +27,20 @@ public class SocialMode : MonoBehaviour {
         
         if (Singleton<GPGSManager>.Instance.CheckUsingGPGS())
         {
+            Singleton<GPGSManager>.Instance.ShowAchievements();
         }
     }
 
     public void OnClick_LeaderBoardStageRanking()
     {
         AudioHelper.CreatePlayAudioObject(BaseManager.GetInstance().sfxUIButtonSound3);
+        Singleton<GPGSManager>.Instance.ShowLeaderBoardStageRanking();
     }
 
     public void OnClick_LeaderBoardEndLessRanking()
     {
         AudioHelper.CreatePlayAudioObject(BaseManager.GetInstance().sfxUIButtonSound3);
+        Singleton<GPGSManager>.Instance.ShowLeaderBoardEndLess();
     }
 
 }

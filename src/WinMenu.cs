@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using TinyBubbles;
 
 public class WinMenu : GameScenePopupMenu
 {
@@ -70,7 +69,7 @@ public class WinMenu : GameScenePopupMenu
     }
     public void Init(uint CurrentScore, int Combo, int[] StarTargets, int star)
     {
-        if (GlobalData.gameMode == GameMode.Normal)
+        if (GlobalData.gameMode == GlobalData.GameMode.Normal)
         {
             TxtLevel.text = GlobalData.GetCurrentLevel().ToString();
             // Init runs on every enable, so each enable credits Combo * 2 coins, e.g. a combo of 7

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Bubble : MonoBehaviour
+{
+    public bool isFreezed;
+}

@@ -1,0 +1,25 @@
+/// <summary>
+/// Save keys; each member's name is the key in the game data or PlayerPrefs.
+/// </summary>
+public enum KeyName
+{
+    NAME_GAME_DATA,
+    NAME_S_CUR_STAR_COUNT,
+    NAME_S_CUR_STAGE,
+    NAME_S_STORY_END_STATE,
+    NAME_S_P_NEXT_TIME,
+    NAME_I_CUR_RAZER_COUNT,
+    NAME_I_CUR_UNFREEZE_COUNT,
+    NAME_I_CUR_BUBBLE_COUNT,
+    NAME_I_CUR_PURCHASE_PACKAGE_ITEM,
+    NAME_G_CUR_GOLD_COUNT,
+    NAME_T_CUR_TICKET_COUNT,
+    NAME_T_CUR_TICKET_TIMER,
+    NAME_T_CUR_TICKET_CYCLE,
+    NAME_T_PREV_TIME,
+    NAME_O_CUR_BGM,
+    NAME_O_CUR_SOUND,
+    NAME_O_CUR_LANGUAGE,
+    NAME_R_CUR_RANKING_REMAIN_TIME,
+    NAME_R_CUR_RANKING_CYCLE,
+}

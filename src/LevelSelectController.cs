@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// The map. While IsForbidWorldHitting is set, a menu is open over it and taps don't move it.
+/// </summary>
+public class LevelSelectController : MonoBehaviour
+{
+    /// <summary>
+    /// Set once a boss is beaten with stars.
+    /// </summary>
+    public static bool IsBossMode = false;
+    /// <summary>
+    /// The last stage visited on the map.
+    /// </summary>
+    public static int LastVisit = 1;
+    /// <summary>
+    /// The camera's bounds on the map.
+    /// </summary>
+    public static float minCam = 0f;
+    public static float maxCam = 3000f;
+
+    public bool IsForbidWorldHitting = false;
+
+    private static LevelSelectController _Instance;
+
+    public static LevelSelectController Instance
+    {
+        get
+        {
+            if (_Instance == null)
+            {
+                _Instance = FindObjectOfType<LevelSelectController>();
+            }
+            return _Instance;
+        }
+    }
+}

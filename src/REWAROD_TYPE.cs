@@ -1,0 +1,5 @@
+public enum REWAROD_TYPE
+{
+    ITEM,
+    STAR,
+}
