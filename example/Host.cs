@@ -179,7 +179,7 @@ public static class Host
 
     /// <summary>
     /// The scene's name, then what the screen shows: each active label's text, sprite's and
-    /// texture's name, and the touch sparkles that play.
+    /// texture's name, the sounds that play and the touch sparkles.
     /// </summary>
     public static string Screen()
     {
@@ -192,6 +192,8 @@ public static class Host
                 text.Append("  " + go.name + " [sprite " + sprite.spriteName + "]\n");
             foreach (UITexture texture in go.GetComponents<UITexture>().Where(t => t.enabled && t.mainTexture != null))
                 text.Append("  " + go.name + " [texture " + texture.mainTexture.name + "]\n");
+            foreach (AudioSource source in go.GetComponents<AudioSource>().Where(a => a.isPlaying))
+                text.Append("  sound " + go.name + ": " + source.clip.name + (source.loop ? " (loop)" : "") + "\n");
             foreach (TouchEffect effect in go.GetComponents<TouchEffect>().Where(e => e.IsPlaying()))
                 text.Append("  sparkle at " + effect.transform.position + "\n");
         }
