@@ -99,9 +99,10 @@ public static class Host
             foreach (MonoBehaviour script in t.gameObject.GetComponents<MonoBehaviour>())
             {
                 MethodInfo m = script.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                    .FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length == args.Length);
+                    .FirstOrDefault(mi => mi.Name == method && mi.GetParameters().Length >= args.Length
+                        && mi.GetParameters().Skip(args.Length).All(p => p.IsOptional));
                 if (m == null) continue;
-                object[] values = m.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+                object[] values = m.GetParameters().Select((p, i) => i < args.Length ? Convert(args[i], p.ParameterType) : p.DefaultValue).ToArray();
                 Engine.Call(script, m, values);
                 return true;
             }
@@ -178,12 +179,15 @@ public static class Host
     }
 
     /// <summary>
-    /// The scene's name, then what the screen shows: each active label's text, sprite's and
+    /// The scene's name, then what the screen shows: the map's view, each active label's text, sprite's and
     /// texture's name, the sounds that play and the touch sparkles.
     /// </summary>
     public static string Screen()
     {
         StringBuilder text = new StringBuilder("scene " + Application.loadedLevelName + "\n");
+        GameObject mapView = GameObject.Find("MovingView");
+        if (mapView != null)
+            text.Append("  map view at " + mapView.transform.localPosition + "\n");
         foreach (GameObject go in Engine.Objects().Where(g => g.activeInHierarchy))
         {
             foreach (UILabel label in go.GetComponents<UILabel>().Where(l => l.enabled && l.text.Length > 0))
