@@ -26,11 +26,6 @@ public class ShopItemData
         get { return _Index; }
     }
 
-    public string ImageName
-    {
-        get { return _ImageName; }
-    }
-
     public string PayFuncName
     {
         get { return _PayFuncName; }
@@ -39,11 +34,6 @@ public class ShopItemData
     public int PayCount
     {
         get { return _PayCount; }
-    }
-
-    public int Price
-    {
-        get { return _Price; }
     }
 
     public int PayPrice
