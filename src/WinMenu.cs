@@ -93,6 +93,7 @@ public class WinMenu : GameScenePopupMenu
         {
             TxtLevel.text = GlobalData.GetCurrentLevel().ToString();
             TxtScore.text = CurrentScore.ToString();
+            b_RandNumTimer = true;
             for (int x = 0; x < star; ++x)
             {
                 StarDisplay[x].SetActive(false);
