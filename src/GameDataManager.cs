@@ -88,6 +88,15 @@ public class GameDataManager : Singleton<GameDataManager>
         StartCoroutine(SavingGameData(isCloudSave));
     }
 
+    /// <summary>
+    /// A pause saves: TicketManager's pause only writes the tickets into the save data.
+    /// </summary>
+    void OnApplicationPause(bool pause)
+    {
+        if (pause)
+            StartSavingGameData();
+    }
+
     IEnumerator SavingGameData(bool isCloudSave)
     {
         UserData userData = GetUserData();

@@ -46,7 +46,6 @@ public class SaveAndPlayGamesTests
         data.RankingData.Init(5000, 1);
         DateTime ticketTime = data.TicketData.PrevTime;
         GameDataManager.Instance.StartSavingGameData();
-        GameManager.IsBGMOn = GameManager.IsSoundOn = true;
 
         World.Restart();
 

@@ -19,6 +19,7 @@ static class World
     {
         GameManager.IsGameServiceMode = serviceMode;
         GameManager.IsGamePremium = GameManager.IsNewItem = GameManager.IsExitGame = false;
+        GameManager.IsBGMOn = GameManager.IsSoundOn = true;
         GlobalData.gameMode = GlobalData.GameMode.Normal;
         GlobalData.CurLanguage = GlobalData.Language.ENG;
         LevelSelectController.IsBossMode = false;
