@@ -1,7 +1,7 @@
 // Stand-in for the Google Play Games plugin: a sign-in service isn't rebuilt here. Activate makes
 // it Social.Active; its local user signs in as a stand-in player (unless DeclineSignIn is set,
 // as a player who cancels the sign-in); achievements, scores and the one saved game are kept in
-// memory, and the Play Games screens are printed.
+// memory, and the Play Games screens and saved-game writes and reads are printed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -88,13 +88,18 @@ namespace GooglePlayGames
 
             public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
             {
-                if (Status == SavedGameRequestStatus.Success) _Platform.SavedGames[metadata.Filename] = (byte[])updatedBinaryData.Clone();
+                if (Status == SavedGameRequestStatus.Success)
+                {
+                    _Platform.SavedGames[metadata.Filename] = (byte[])updatedBinaryData.Clone();
+                    Console.WriteLine("[Play Games] saved game " + metadata.Filename + " written, " + updatedBinaryData.Length + " bytes");
+                }
                 callback(Status, metadata);
             }
 
             public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
             {
                 _Platform.SavedGames.TryGetValue(metadata.Filename, out byte[] data);
+                if (Status == SavedGameRequestStatus.Success) Console.WriteLine("[Play Games] saved game " + metadata.Filename + " read, " + (data?.Length ?? 0) + " bytes");
                 completedCallback(Status, data ?? new byte[0]);
             }
         }
