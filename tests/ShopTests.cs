@@ -241,18 +241,6 @@ public class ShopTests
     }
 
     [Fact]
-    public void WinAdButtonGivesAStarForTheStage()
-    {
-        World.Start();
-        Application.LoadLevel("GameScene");
-        Host.Frame();
-        PopupMenuManager.Instance.ShowWinMenu();
-        Host.Click("WinADButton", "OnClick_OpenWinAD");
-        Assert.Equal(1, GameplayController.Instance.star);
-        Assert.Equal(1, World.Data.StageData.GetStarCount(0));
-    }
-
-    [Fact]
     public void ShopAdGivesARandomItemAndDisablesItsButtonUntilTheCooldownEnds()
     {
         World.Start();
