@@ -3,24 +3,10 @@ using UnityEngine;
 /// <summary>
 /// The map's stage buttons, one a stage, and its bosses.
 /// </summary>
-public class BranchPairSetup : MonoBehaviour
+public class BranchPairSetup : Singleton<BranchPairSetup>
 {
     public GameObject[] ButtonList;
     public GameObject[] Bosses;
-
-    private static BranchPairSetup _Instance;
-
-    public static BranchPairSetup Instance
-    {
-        get
-        {
-            if (_Instance == null)
-            {
-                _Instance = FindObjectOfType<BranchPairSetup>();
-            }
-            return _Instance;
-        }
-    }
 
     public void ActiveBoss(bool isActive, int index)
     {

@@ -1,21 +1,7 @@
 using UnityEngine;
 
-public class GameSceneController : MonoBehaviour
+public class GameSceneController : Singleton<GameSceneController>
 {
-    private static GameSceneController _Instance;
-
-    public static GameSceneController Instance
-    {
-        get
-        {
-            if (_Instance == null)
-            {
-                _Instance = FindObjectOfType<GameSceneController>();
-            }
-            return _Instance;
-        }
-    }
-
     /// <summary>
     /// Plays the next stage.
     /// </summary>

@@ -4,7 +4,7 @@ using UnityEngine;
 /// The stage in play: its score, combo and stars, and the items used on it. The play itself
 /// (shooting and popping bubbles) is not in these scripts.
 /// </summary>
-public class GameplayController : MonoBehaviour
+public class GameplayController : Singleton<GameplayController>
 {
     public bool IsUsingSpecialAbility;
     public bool gamePaused;
@@ -23,20 +23,6 @@ public class GameplayController : MonoBehaviour
     /// The next bubble is the unfreeze bomb.
     /// </summary>
     public bool IsBombReady;
-
-    private static GameplayController _Instance;
-
-    public static GameplayController Instance
-    {
-        get
-        {
-            if (_Instance == null)
-            {
-                _Instance = FindObjectOfType<GameplayController>();
-            }
-            return _Instance;
-        }
-    }
 
     public void PrepareRezer()
     {

@@ -3,25 +3,11 @@ using UnityEngine;
 /// <summary>
 /// The game scene's buttons and notices.
 /// </summary>
-public class InGameUIManager : MonoBehaviour
+public class InGameUIManager : Singleton<InGameUIManager>
 {
     public UIButton[] Buttons;
     public GameObject ReadyGoRazer;
     public GameObject RemainPopupMenu;
-
-    private static InGameUIManager _Instance;
-
-    public static InGameUIManager Instance
-    {
-        get
-        {
-            if (_Instance == null)
-            {
-                _Instance = FindObjectOfType<InGameUIManager>();
-            }
-            return _Instance;
-        }
-    }
 
     /// <summary>
     /// The ready-go notice of the laser.

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The map. While IsForbidWorldHitting is set, a menu is open over it and taps don't move it.
 /// </summary>
-public class LevelSelectController : MonoBehaviour
+public class LevelSelectController : Singleton<LevelSelectController>
 {
     /// <summary>
     /// Set once a boss is beaten with stars.
@@ -20,18 +20,4 @@ public class LevelSelectController : MonoBehaviour
     public static float maxCam = 3000f;
 
     public bool IsForbidWorldHitting = false;
-
-    private static LevelSelectController _Instance;
-
-    public static LevelSelectController Instance
-    {
-        get
-        {
-            if (_Instance == null)
-            {
-                _Instance = FindObjectOfType<LevelSelectController>();
-            }
-            return _Instance;
-        }
-    }
 }
