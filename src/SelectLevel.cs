@@ -22,4 +22,17 @@ public class SelectLevel : MonoBehaviour
         IsOpen = true;
         IsClear = true;
     }
+
+    /// <summary>
+    /// A tap on an open stage makes it the stage to play and opens the ready menu.
+    /// </summary>
+    public void OnClick_SelectLevel()
+    {
+        if (IsOpen == false)
+            return;
+
+        GameManager.Instance.NextStage = Level;
+        LevelSelectController.LastVisit = Level;
+        LevelSelectUIManager.Instance.ActiveStageInfo(true);
+    }
 }

@@ -31,4 +31,14 @@ public class StageInfoPopupMenu : PopupMenu
         ItemCountLabels[1].text = shopData.HaveUnFreezeCount.ToString();
         ItemCountLabels[2].text = shopData.HaveBubbleCount.ToString();
     }
+
+    /// <summary>
+    /// Plays the chosen stage in normal mode.
+    /// </summary>
+    public void OnClick_GameStart()
+    {
+        AudioHelper.CreatePlayAudioObject(BaseManager.GetInstance().sfxUIButtonSound3);
+        GlobalData.gameMode = GlobalData.GameMode.Normal;
+        Application.LoadLevel("GameScene");
+    }
 }

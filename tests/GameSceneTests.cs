@@ -11,12 +11,18 @@ public class GameSceneTests
 
     static bool Enabled(string button) { return GameObject.Find(button).GetComponent<UIButton>().enabled; }
 
-    // No map object plays a stage in normal mode: the stage selection is not in these files.
-    static void Stage(bool serviceMode = false)
+    static void Stage()
     {
-        World.Start(serviceMode);
+        World.Start();
         World.Map();
-        Application.LoadLevel("GameScene");
+        Play();
+    }
+
+    // The first stage, through its map button and the ready menu.
+    static void Play()
+    {
+        Host.Click("Stage1", "OnClick_SelectLevel");
+        Host.Click("StageStartButton", "OnClick_GameStart");
         Host.Frame();
     }
 
@@ -35,8 +41,7 @@ public class GameSceneTests
         Host.Wait(1f);
         World.Map();
         World.Data.ShopData.IncreaseUnFreezeCount(1);
-        Application.LoadLevel("GameScene");
-        Host.Frame();
+        Play();
         Assert.Equal("2", World.Text("UnFreezeCount"));
 
         Host.Click("RazerButton", "OnClick_UseSpecialAbilityBtn");
@@ -68,8 +73,9 @@ public class GameSceneTests
         World.Start();
         World.Map();
         World.Data.ShopData.DecreaseRazerCount(1);
-        Application.LoadLevel("GameScene");
-        Host.Frame();
+        Host.Click("Stage2", "OnClick_SelectLevel");
+        Assert.False(World.Shown("ReadyMenu"));
+        Play();
         Assert.False(On("RazerButton"));
         Assert.True(On("UnFreezeButton"));
 
@@ -181,6 +187,13 @@ public class GameSceneTests
         Assert.Equal("12345", World.Text("TxtScore"));
         Assert.False(World.Shown("Star0") || World.Shown("GetGold") || World.Shown("WinAD"));
         Assert.Equal(0, World.Data.GoldData.HaveGoldCount);
+
+        Host.Click("GoMapButton", "OnClick_GoMapButton");
+        Host.Frame();
+        Play();
+        Win(1);
+        Host.Wait(2.5f);
+        Assert.True(World.Shown("Star0") && World.Shown("WinAD"));
     }
 
     [Fact]
