@@ -61,10 +61,12 @@ public class TicketData
 
     /// <summary>
     /// One second of the cycle. At zero one ticket more, and a new cycle while under the cycle's cap.
+    /// PrevTime moves with it, so TicketManager's catch-up doesn't count the same seconds again.
     /// </summary>
     public void UpdateTimer()
     {
         _TimerBySecond--;
+        _PrevTime = DateTime.Now;
         if (_TimerBySecond > 0)
             return;
 
@@ -89,13 +91,16 @@ public class TicketData
     }
 
     /// <summary>
-    /// False, and nothing spent, when too few are held.
+    /// False, and nothing spent, when too few are held. With no cycle running, its countdown starts
+    /// now.
     /// </summary>
     public bool DecreaseHaveTicketCount(int count)
     {
         if (_HaveCurTicketCount - count < 0)
             return false;
 
+        if (_IsCycle == false)
+            _PrevTime = DateTime.Now;
         _HaveCurTicketCount -= count;
         if (TicketManager.Instance != null)
             TicketManager.Instance.UpdateTicketCount();

@@ -184,6 +184,33 @@ public class ShopTests
     }
 
     [Fact]
+    public void ASpentFullTicketStartsAFreshCycleAndSecondsOnTheMapCountOnce()
+    {
+        World.Start();
+        Tickets.PrevTime = DateTime.Now.AddHours(-1);
+        World.Map();
+        Host.Click("RankingButton", "ShowRankingPopupMenu");
+        Host.Click("StartEndlessButton", "StartEndlessMode");
+        Host.Click("PauseButton", "ShowPausePopup");
+        Host.Click("PausePopupGoMapButton", "OnClick_GoMapButton");
+        Host.Frame();
+        Assert.Equal("X 8", World.Text("TicketCount"));
+        Assert.Equal("7:00", World.Text("TicketTimer"));
+
+        World.Start();
+        Tickets.Init(5, 300, true);
+        World.Map();
+        Tickets.PrevTime = DateTime.Now.AddSeconds(-20);
+        Host.Wait(20);
+        Gold.Init(20);
+        Host.Click("TicketShopButton", "OnClick_OpenShop");
+        Buy(6);
+        Yes();
+        Assert.Equal("X 6", World.Text("TicketCount"));
+        Assert.Equal("4:40", World.Text("TicketTimer"));
+    }
+
+    [Fact]
     public void PauseSavesPrevTimeAndTheNextStartGoesOnFromIt()
     {
         World.Start();
