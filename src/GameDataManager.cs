@@ -99,20 +99,12 @@ public class GameDataManager : Singleton<GameDataManager>
 
     IEnumerator SavingGameData(bool isCloudSave)
     {
-        UserData userData = GetUserData();
-        userData.StarData.OutputData();
-        userData.ShopData.OutputData();
-        userData.TicketData.OutputData();
-        userData.GoldData.OutputData();
-        userData.StageData.OutputData();
-        SetJsonData(KeyName.NAME_S_CUR_STAGE.ToString(), userData.CurStage);
-        userData.SoundData.OutputData();
-        userData.RankingData.OutputData();
+        OutputUserData();
         PlayerPrefs.SetString(KeyName.NAME_GAME_DATA.ToString(), _JsonData.ToJson());
         PlayerPrefs.Save();
 
         if (isCloudSave && GameManager.IsGameServiceMode)
-            SaveCloudData();
+            UploadCloudData();
 
         // ExitPopupMenu sets the flag just after it starts the save.
         yield return null;
@@ -142,9 +134,31 @@ public class GameDataManager : Singleton<GameDataManager>
     }
 
     /// <summary>
-    /// Writes the save to the Play Games saved game, once signed in.
+    /// Every part of UserData writes its data into the save.
+    /// </summary>
+    void OutputUserData()
+    {
+        UserData userData = GetUserData();
+        userData.StarData.OutputData();
+        userData.ShopData.OutputData();
+        userData.TicketData.OutputData();
+        userData.GoldData.OutputData();
+        userData.StageData.OutputData();
+        SetJsonData(KeyName.NAME_S_CUR_STAGE.ToString(), userData.CurStage);
+        userData.SoundData.OutputData();
+        userData.RankingData.OutputData();
+    }
+
+    /// <summary>
+    /// Writes the player's current data to the Play Games saved game, once signed in.
     /// </summary>
     public void SaveCloudData()
+    {
+        OutputUserData();
+        UploadCloudData();
+    }
+
+    void UploadCloudData()
     {
         if (!Social.localUser.authenticated)
             return;
@@ -162,7 +176,7 @@ public class GameDataManager : Singleton<GameDataManager>
 
     /// <summary>
     /// Reads the Play Games saved game into PlayerPrefs; with isReload, UserData is initialised
-    /// from it again.
+    /// from it again and the scene is loaded again to show it.
     /// </summary>
     public void LoadCloudData(bool isReload)
     {
@@ -183,7 +197,10 @@ public class GameDataManager : Singleton<GameDataManager>
                 {
                     PlayerPrefs.SetString(KeyName.NAME_GAME_DATA.ToString(), Encoding.UTF8.GetString(data));
                     if (isReload)
+                    {
                         InitClientData();
+                        Application.LoadLevel(Application.loadedLevelName);
+                    }
                 }
                 PopupMenuManager.Instance.ActiveArea(false);
             });

@@ -178,16 +178,16 @@ public class SaveAndPlayGamesTests
         World.Start(serviceMode: true);
         Host.Wait(1);
         World.Map();
-        World.Data.GoldData.IncreaseHaveGoldCount(70);
-        GameDataManager.Instance.StartSavingGameData();
+        World.Data.ShopData.DecreaseRazerCount(1);
         Host.Click("OptionButton", "OnClick_OptionMenu");
         Host.Click("CloudSaveButton", "OnClick_CloudSaveButton");
-        World.Data.GoldData.DecreaseHaveGoldCount(50);
+        World.Data.TicketData.DecreaseHaveTicketCount(1);
         GameDataManager.Instance.StartSavingGameData();
 
         Host.Click("CloudLoadButton", "OnClick_CloudLoadButton");
 
-        Assert.Equal(70, World.Data.GoldData.HaveGoldCount);
+        Assert.Equal(0, World.Data.ShopData.HaveRazerCount);
+        Assert.Equal("X 9", World.Text("TicketCount"));
         World.NoErrors();
     }
 
