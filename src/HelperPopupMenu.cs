@@ -20,8 +20,9 @@ public class HelperPopupMenu : ToogleTapPopupMenu
 		}
 	}
 
-	void OnEnable()
+	protected override void OnEnable()
 	{
+		base.OnEnable();
 		// Labels are set on every enable, so they pick up the current language each time the menu
 		// opens.
 		BackLabel.text = LangManager.Instance.GetText_tag("BACK");

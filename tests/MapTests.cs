@@ -14,7 +14,10 @@ public class MapTests
         World.Start();
         World.Map();
         Assert.Equal(4000, GameObject.Find("ShopImage").GetComponent<Renderer>().material.renderQueue);
+        Assert.False(World.Shown("DataComment"));
+        PopupMenuManager.Instance.ActiveArea(true);
         Assert.Equal("Processing data...", World.Text("DataComment"));
+        PopupMenuManager.Instance.ActiveArea(false);
 
         Host.Drag(360, 400, 360, 600);
         float released = ViewY;
@@ -71,6 +74,7 @@ public class MapTests
         Assert.True(GameManager.IsBGMOn);
         Assert.False(GameManager.IsSoundOn);
         Assert.Equal(GlobalData.Language.KOR, GlobalData.CurLanguage);
+        PopupMenuManager.Instance.ActiveArea(true);
         Assert.Equal("데이터 처리 중...", World.Text("DataComment"));
     }
 
@@ -97,6 +101,12 @@ public class MapTests
         Host.Click("Lang0", "OnClick_ChangeLanguageButton", "0");
         Host.Click("HelpButton", "OnClick_HelperButton");
         Assert.Equal("일반 버블: 같은 색 세 개를 맞추면 터집니다.", swap.transform.parent.GetChild(0).GetComponent<UILabel>().text);
+
+        Host.Back();
+        Assert.True(World.Shown("OptionMenu") && Blocked);
+        Assert.False(World.Shown("HelperPopup"));
+        Host.Back();
+        Assert.False(World.Shown("OptionMenu"));
     }
 
     [Fact]

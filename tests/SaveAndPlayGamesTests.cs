@@ -94,6 +94,7 @@ public class SaveAndPlayGamesTests
     {
         World.Start(serviceMode: true);
         Assert.True(World.Shown("Area"));
+        Assert.Equal("Processing data...", World.Text("DataComment"));
 
         Assert.Contains("[ad] interstitial Inter", World.Printed(() => Host.Wait(1)));
         Assert.True(Gpgs.CheckUsingGPGS());

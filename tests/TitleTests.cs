@@ -16,7 +16,7 @@ public class TitleTests
         Assert.True(GameManager.IsFirstUser);
         Assert.Equal(9, World.Data.TicketData.HaveCurTicketCount);
         Assert.True(Music("Audio-TitleMusic").isPlaying);
-        Assert.Equal("Processing data...", World.Text("DataComment"));
+        Assert.False(World.Shown("DataComment"));
         Assert.Equal("ver." + Application.version, World.Text("Version"));
         World.NoErrors();
     }
