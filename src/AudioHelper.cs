@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class AudioHelper: MonoBehaviour{
-	public static List<float> audioVolumes;
+	public static Dictionary<AudioSource, float> audioVolumes;
 	
 	public static void CreatePlayAudioObject (AudioClip aClip){
 		CreatePlayAudioObject(aClip,1f);
@@ -78,7 +78,7 @@ public class AudioHelper: MonoBehaviour{
 		apAnim.Play();
 		if(fadeSpeed<0)
 		{
-			Destroy(aObject);
+			Destroy(aObject, apAnim[apAnim.clip.name].length / -fadeSpeed);
 		}
 	}
 	
@@ -127,17 +127,15 @@ public class AudioHelper: MonoBehaviour{
 
 	public static void SetAudioSfxEnable(bool enable)
 	{
-		AudioListener.volume = enable?1:0;
+		GameManager.IsSoundOn = enable;
 	}
 
 
 	public static void EnableAllAudio()
 	{
-		int num = 0;
 		foreach (AudioSource audio in GameObject.FindObjectsOfType(typeof (AudioSource)) as AudioSource[]) {
-			// Volumes are restored by index in find order; sources with no saved entry get 1.
-			audio.volume = audioVolumes != null && num < audioVolumes.Count ? audioVolumes[num] : 1f;
-			num ++;
+			// Each source gets back its own saved volume; sources with no saved entry get 1.
+			audio.volume = audioVolumes != null && audioVolumes.ContainsKey(audio) ? audioVolumes[audio] : 1f;
 		}
 		
 	}
@@ -145,10 +143,10 @@ public class AudioHelper: MonoBehaviour{
 	public static void DisableAllAudio()
 	{
 		// Earlier saved volumes are replaced.
-		audioVolumes = new List<float>();
+		audioVolumes = new Dictionary<AudioSource, float>();
 		
 		foreach (AudioSource audio in GameObject.FindObjectsOfType(typeof (AudioSource)) as AudioSource[]) {
-			audioVolumes.Add (audio.volume);
+			audioVolumes[audio] = audio.volume;
 			audio.volume = 0f;
 		}
 	}

@@ -82,7 +82,7 @@ public class GPGSManager : Singleton<GPGSManager>
                 // has to be set before Activate.
                 PlayGamesClientConfiguration config = new PlayGamesClientConfiguration.Builder().EnableSavedGames().Build();
                 PlayGamesPlatform.InitializeInstance(config);
-                if (_IsPrevLogin)
+                if (!_IsPrevLogin)
                 {
                     PlayerPrefs.SetInt("GoogleLogin",1);
                     _IsPrevLogin = true;

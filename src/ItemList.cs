@@ -152,7 +152,7 @@ public class ItemList : MonoBehaviour
         }
         else
         {
-            _gameplayController.SetBombItem();
+            GameplayController.Instance.SetBombItem();
             GameplayController.Instance.IsUsingSpecialAbility = true;
         }
     }

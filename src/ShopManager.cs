@@ -91,10 +91,13 @@ public class ShopManager : MonoBehaviour
 				_PurchaseIndex = index;
             if (index == 14)
             {
-                if (!_ShopData.IsCheckShopItemCount(1, 15))
+                if (!_ShopData.IsCheckShopItemCount(1, 30))
                     return;
 
-                if (!_ShopData.IsCheckShopItemCount(2, 15))
+                if (!_ShopData.IsCheckShopItemCount(2, 30))
+                    return;
+
+                if (!_ShopData.IsCheckShopItemCount(6, 30))
                     return;
 
                 PopupMenuManager.Instance.ShowQuestionPopup(LangManager.Instance.GetText_tag("SELECTMAP_QUESTION_PURCHASE_ITEM14"), ProcessingPurchase);

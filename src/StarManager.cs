@@ -33,9 +33,9 @@ public class StarManager : MonoBehaviour
     {
         int count = GameManager.Instance.UserData.StarData.HaveStarCount;
 
-        // Above 999 a "+" is appended after the full number, e.g. 1200 shows "X 1200+".
+        // Above 999 the label is capped, e.g. 1200 shows "X 999+".
         if (count > 999)
-            CountLabel.text = "X " + count + "+";
+            CountLabel.text = "X 999+";
         else
             CountLabel.text = "X " + count;
     }

@@ -96,7 +96,7 @@ public class WinMenu : GameScenePopupMenu
             b_RandNumTimer = true;
             for (int x = 0; x < star; ++x)
             {
-                StarDisplay[x].SetActive(false);
+                StarDisplay[x].SetActive(true);
             }
 
             if (GameManager.IsGameServiceMode)

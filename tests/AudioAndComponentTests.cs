@@ -68,7 +68,7 @@ public class AudioAndComponentTests
         PopupMenuManager.Instance.ShowWinMenu();
         Host.Click("ReplayButton", "OnClick_RestartButton");
         Host.Click("QuestionYesButton", "OnClick_Yes");
-        Host.Wait(0.1f);
+        Host.Wait(1f);
 
         Assert.False(World.Shown("WinPopup"));
         Assert.Same(music, ((AudioSource[])Object.FindObjectsOfType(typeof(AudioSource))).Single());
@@ -88,6 +88,7 @@ public class AudioAndComponentTests
         Assert.True(second == null);
         Assert.Same(first, BaseManager.GetInstance());
 
+        Host.Wait(1f);
         first.Play((int)LoadLevelScene.InitTitle);
         Host.Frame();
         Assert.Null(Sound("Audio-TitleMusic"));
@@ -136,8 +137,11 @@ public class AudioAndComponentTests
 
         AudioHelper.SetAudioEnable(false);
         Assert.Equal(0f, AudioListener.volume);
-        AudioHelper.SetAudioSfxEnable(true);
+        AudioHelper.SetAudioEnable(true);
+        AudioHelper.SetAudioSfxEnable(false);
         Assert.Equal(1f, AudioListener.volume);
+        AudioHelper.CreatePlayAudioObject(music.clip);
+        Assert.Null(Sound("AudioPlayObject"));
     }
 
     [Fact]

@@ -185,7 +185,8 @@ public class GameSceneTests
         Assert.Equal("12345", World.Text("TxtScore"));
         Host.Wait(3f);
         Assert.Equal("12345", World.Text("TxtScore"));
-        Assert.False(World.Shown("Star0") || World.Shown("GetGold") || World.Shown("WinAD"));
+        Assert.True(World.Shown("Star0"));
+        Assert.False(World.Shown("Star1") || World.Shown("GetGold") || World.Shown("WinAD"));
         Assert.Equal(0, World.Data.GoldData.HaveGoldCount);
 
         Host.Click("GoMapButton", "OnClick_GoMapButton");

@@ -80,12 +80,12 @@ public class ShopTests
     {
         World.Start();
         World.Map();
-        Shop.IncreaseRazerCount(83);
-        Shop.IncreaseUnFreezeCount(84);
+        Shop.IncreaseRazerCount(68);
+        Shop.IncreaseUnFreezeCount(69);
         Host.Click("ShopButton", "OnClick_OpenShop");
         Buy(14);
         Assert.Equal(Tag("SELECTMAP_OVERITEM_ITEM2"), World.Text("NoticeMsg"));
-        Shop.IncreaseRazerCount(13);
+        Shop.IncreaseRazerCount(28);
         Host.Click("StarShopButton", "OnClick_OpenShop");
         Buy(1);
         Assert.Equal("You can't hold more than 99 of the laser.", World.Text("NoticeMsg"));

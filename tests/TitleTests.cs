@@ -40,8 +40,10 @@ public class TitleTests
         World.Map();
 
         Assert.Equal("LevelSelect", Application.loadedLevelName);
-        Assert.Null(Music("Audio-TitleMusic"));
+        Assert.True(Music("Audio-TitleMusic").isPlaying);
         Assert.True(Music("Audio-MenuMusic").isPlaying);
+        Host.Wait(1f);
+        Assert.Null(Music("Audio-TitleMusic"));
         World.NoErrors();
     }
 
