@@ -148,7 +148,7 @@ public class PopupMenuManager : MonoBehaviour
     public void RemovePopup(GameObject popupMenu)
     {
         // Removing a popup that isn't listed is ignored.
-        if (IsExitPopup(popupMenu))
+        if (IsExistPopup(popupMenu))
         {
             OpenPopupList.Remove(popupMenu);
         }
@@ -183,7 +183,7 @@ public class PopupMenuManager : MonoBehaviour
         }
     }
     
-    bool IsExitPopup(GameObject popupMenu)
+    bool IsExistPopup(GameObject popupMenu)
     {
         if (OpenPopupList.IndexOf(popupMenu) != -1)
         {

@@ -75,7 +75,7 @@ public class StarData
             _HaveStarCount += count;
             //  인게임 스타가 존재 할 때에만 호출
             if(StarManager.Instance != null)
-                StarManager.Instance.UpdateStartCount();
+                StarManager.Instance.UpdateStarCount();
 
         }
     }
@@ -103,7 +103,7 @@ public class StarData
             _HaveStarCount -= count;
             //  인게임 스타가 존재 할 때에만 호출
             if(StarManager.Instance != null)
-                StarManager.Instance.UpdateStartCount();
+                StarManager.Instance.UpdateStarCount();
 
             return true;
 

@@ -26,10 +26,10 @@ public class StarManager : MonoBehaviour
     #region method
     void OnEnable()
     {
-        UpdateStartCount();
+        UpdateStarCount();
     }
 
-    public void UpdateStartCount()
+    public void UpdateStarCount()
     {
         int count = GameManager.Instance.UserData.StarData.HaveStarCount;
 
