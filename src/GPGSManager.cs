@@ -109,7 +109,6 @@ public class GPGSManager : Singleton<GPGSManager>
             if (GameManager.IsFirstUser)
             {
                 PopupMenuManager.Instance.ActiveArea(false);
-                int tmp = UnityEngine.Random.Range(0, 100);
                 MeltetiaAdManager.Instance.ShowInter("Inter");
                 GameManager.IsFirstUser = false;
             }
@@ -129,7 +128,6 @@ public class GPGSManager : Singleton<GPGSManager>
             else
             {
                 PopupMenuManager.Instance.ActiveArea(false);
-                int tmp = UnityEngine.Random.Range(0, 100);
                 MeltetiaAdManager.Instance.ShowInter("Inter");
             }
         }

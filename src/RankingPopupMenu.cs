@@ -100,7 +100,6 @@ public class RankingPopupMenu : MonoBehaviour
 	public void StartEndlessMode()
 	{
 		// 티켓수 확인.
-		TicketData ticket = GameDataManager.Instance.GetUserData().TicketData;
 		// Saving and loading the scene only happen once a ticket has been deducted.
 		if (GameManager.Instance.DecreaseHaveTicketCount())
 		{

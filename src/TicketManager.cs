@@ -66,14 +66,11 @@ public class TicketManager : MonoBehaviour
 
     public void UpdateTicket()
     {
-        int maxTicket = _MaxTicket;
-        int cycleTime = _CycleTime;
-
         _TicketData = GameManager.Instance.UserData.TicketData;
 
         int curTicketCount = _TicketData.HaveCurTicketCount;
 
-        if (curTicketCount >= maxTicket)
+        if (curTicketCount >= _MaxTicket)
         {
             _TicketData.Init(curTicketCount, 0, false);
         }
@@ -83,14 +80,14 @@ public class TicketManager : MonoBehaviour
             // off the running timer.
             TimeSpan diffTime = DateTime.Now - _TicketData.PrevTime;
 
-            int cycleCount = (int)(diffTime.TotalSeconds / cycleTime);
+            int cycleCount = (int)(diffTime.TotalSeconds / _CycleTime);
             int prevTimer = _TicketData.TimerBySecond;
             // Remainder seconds, e.g. 1000 s elapsed gives 2 cycles and 160 s left over.
-            int changeTimer = (int)(diffTime.TotalSeconds - (cycleCount * cycleTime));
+            int changeTimer = (int)(diffTime.TotalSeconds - (cycleCount * _CycleTime));
 
-            if (curTicketCount + cycleCount >= maxTicket)
+            if (curTicketCount + cycleCount >= _MaxTicket)
             {
-                _TicketData.Init(maxTicket, 0, false);
+                _TicketData.Init(_MaxTicket, 0, false);
             }
             else
             {
@@ -103,13 +100,13 @@ public class TicketManager : MonoBehaviour
                     {
                         int chageValue = curTicketCount + cycleCount + 1;
 
-                        if (chageValue >= maxTicket)
+                        if (chageValue >= _MaxTicket)
                         {
-                            _TicketData.Init(maxTicket, 0, false);
+                            _TicketData.Init(_MaxTicket, 0, false);
                         }
                         else
                         {
-                            _TicketData.Init(chageValue, cycleTime + prevTimer - changeTimer, true);
+                            _TicketData.Init(chageValue, _CycleTime + prevTimer - changeTimer, true);
                         }
                     }
                     else
@@ -120,7 +117,7 @@ public class TicketManager : MonoBehaviour
                 else
                 {
                     // No cycle was running, so a fresh cycle starts, minus the leftover seconds.
-                    _TicketData.Init(curTicketCount + cycleCount, cycleTime - changeTimer, true);
+                    _TicketData.Init(curTicketCount + cycleCount, _CycleTime - changeTimer, true);
                 }
                 // PrevTime is reset only when regeneration continues; at the cap it is left as it
                 // was.
