@@ -110,7 +110,7 @@ public class AudioHelper: MonoBehaviour{
 		tSource.volume = 1f;
 		if(fadeClip!=null)
 		{
-			Animation fAnimation = tObject.AddComponent<Animation>() as Animation;
+			Animation fAnimation = tObject.AddComponent<Animation>();
 			fAnimation.AddClip(fadeClip,fadeClip.name);
 			fAnimation.clip = fadeClip;
 			fAnimation.playAutomatically = false;

@@ -23,7 +23,7 @@ public class GPGSManager : Singleton<GPGSManager>
     {
         // A previous sign-in counts only when the "GoogleLogin" pref is exactly 1. A missing key
         // reads as the default 0, so it is false.
-        _IsPrevLogin = (PlayerPrefs.GetInt("GoogleLogin",0) == 1) ? true : false;
+        _IsPrevLogin = PlayerPrefs.GetInt("GoogleLogin",0) == 1;
     }
 
     private void OnLevelWasLoaded(int LoadLevel)

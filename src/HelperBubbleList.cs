@@ -24,19 +24,19 @@ public class HelperBubbleList : MonoBehaviour
 		{
 			GameObject obj = NGUITools.AddChild(itemParent, itemPref);
 			// Rows stack by _Gap; with -85, row 3 sits at y = -255.
-			obj.transform.localPosition = new Vector3(0f, (float)i * _Gap, 0f);
+			obj.transform.localPosition = new Vector3(0f, i * _Gap, 0f);
 			_ItemList.Add(obj.GetComponent<UIItem>());
 
 			// Entries 5 and 6 each take two textures from appendTexList in pairs, so appendTexList
 			// needs at least four textures. Only entry 5 passes true.
 			if (i == 5 || i == 6)
 			{
-				_ItemList[i].GetComponent<UIItem>().Init("SELECTMAP_HELPER_BUBBLE" + i, (i == 5) ? true : false, appendTexList[j], appendTexList[j + 1]);
+				_ItemList[i].Init("SELECTMAP_HELPER_BUBBLE" + i, i == 5, appendTexList[j], appendTexList[j + 1]);
 				j += 2;
 			}
 			else
 			{
-				_ItemList[i].GetComponent<UIItem>().Init("SELECTMAP_HELPER_BUBBLE" + i, false, bubbleTexList[i]);
+				_ItemList[i].Init("SELECTMAP_HELPER_BUBBLE" + i, false, bubbleTexList[i]);
 			}
 		}
 	}

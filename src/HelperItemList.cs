@@ -22,7 +22,7 @@ public class HelperItemList : MonoBehaviour
 		{
 			GameObject obj = NGUITools.AddChild(itemParent, itemPref);
 			// Row i sits at y = i * _Gap, so the rows stack downward when _Gap is negative.
-			obj.transform.localPosition = new Vector3(0f, (float)i * _Gap, 0f);
+			obj.transform.localPosition = new Vector3(0f, i * _Gap, 0f);
 			_ItemList.Add(obj.GetComponent<UIItem>());
 			_ItemList[i].Init("SELECTMAP_HELPER_ITEM" + i, false, itemTexList[i]);
 		}

@@ -48,21 +48,21 @@ public class ItemList : MonoBehaviour
         {
             // Any nonzero count enables the slot, negative ones included. The collider stops
             // clicks, and SetState only changes how the button looks.
-            bool isAvail = (_ItemData.HaveRazerCount != 0) ? true : false;
+            bool isAvail = _ItemData.HaveRazerCount != 0;
             ItemButtons[0].GetComponent<BoxCollider>().enabled = isAvail;
             if(isAvail)
                 ItemButtons[0].SetState(UIButtonColor.State.Normal, true);
             else
                 ItemButtons[0].SetState(UIButtonColor.State.Disabled, true);
 
-            isAvail = (_ItemData.HaveUnFreezeCount != 0) ? true : false;
+            isAvail = _ItemData.HaveUnFreezeCount != 0;
             ItemButtons[1].GetComponent<BoxCollider>().enabled = isAvail;
             if (isAvail)
                 ItemButtons[1].SetState(UIButtonColor.State.Normal, true);
             else
                 ItemButtons[1].SetState(UIButtonColor.State.Disabled, true);
 
-            isAvail = (_ItemData.HaveBubbleCount != 0) ? true : false;
+            isAvail = _ItemData.HaveBubbleCount != 0;
             ItemButtons[2].GetComponent<BoxCollider>().enabled = isAvail;
             if (isAvail)
                 ItemButtons[2].SetState(UIButtonColor.State.Normal, true);

@@ -135,7 +135,7 @@ public class PopupMenuManager : MonoBehaviour
 
     public bool IsZeroInPopupList()
     {
-        return (OpenPopupList.Count == 0) ? true : false;
+        return OpenPopupList.Count == 0;
     }
     public void AddPopup(GameObject popupMenu)
     {

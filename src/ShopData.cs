@@ -81,7 +81,7 @@ public class ShopData
         _HaveBubbleCount = haveBubbleCount;
 
         // Only 1 means purchased; any other stored value reads as not purchased.
-        _IsPurchasePackageItem = (purchasePackageItem == 1) ? true : false;
+        _IsPurchasePackageItem = purchasePackageItem == 1;
     }
 
     /// <summary>
@@ -245,7 +245,7 @@ public class ShopData
             DateTime Now = DateTime.Now;
             // Cooldown lasts one day from the stored start; e.g. stored 10:00 means true until
             // 10:00 the next day.
-            DateTime NextTime = Convert.ToDateTime(_PackageCoolPrevTime.Value.AddDays(1));
+            DateTime NextTime = _PackageCoolPrevTime.Value.AddDays(1);
 
             var diff = NextTime - Now;
 

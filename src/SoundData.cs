@@ -16,7 +16,7 @@ public class SoundData
             int value = PlayerPrefs.GetInt(KeyName.NAME_O_CUR_BGM.ToString());
 
             // Only a stored 1 means on; any other value turns it off.
-            GameManager.IsBGMOn = (value == 1) ? true : false;
+            GameManager.IsBGMOn = value == 1;
         }
         else
         {
@@ -27,7 +27,7 @@ public class SoundData
         {
             int value = PlayerPrefs.GetInt(KeyName.NAME_O_CUR_SOUND.ToString());
 
-            GameManager.IsSoundOn = (value == 1) ? true : false;
+            GameManager.IsSoundOn = value == 1;
         }
         else
         {
