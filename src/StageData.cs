@@ -27,9 +27,6 @@ public class StageData
     public void Init()
     {
         _StageInfomation = new int[_MaxStage];
-        // The array is already zeroed by new; every entry is overwritten by the loop below.
-        _StageInfomation.Initialize();
-
         for (int i = 0; i < _StageInfomation.Length; i++)
         {
             _StageInfomation[i] = GameDataManager.Instance.GetJsonData("NAME_S_STAGE_DATA_" + i, 0);
